@@ -203,7 +203,7 @@ public class GenerateObsticale : MonoBehaviour {
 	}
 	public void generatePrefab(Vector3 Pos)
     {
-		if (GameManager.instance.playerScript.currentPower != playerMovement.powerUps.None)
+		if (GameManager.instance.playerScript.currentPower != playerMovement.powerUps.reg)
 			return;
 		int var = Random.Range (0, prefabs.Length);
 		// Index 1 may not be the first prefab. While firstPowerUp is set, there must be at least

@@ -15,6 +15,7 @@ public class InAppManager : MonoBehaviour {
 	private const string FISH_500000 = "fish_500000";
 	
 	OnePF.Inventory _inventory;	
+	bool restoring;
 	string Small_Pack_price;		
 	public string googlePublicKey;
 	/// <summary>
@@ -79,8 +80,14 @@ public class InAppManager : MonoBehaviour {
 		OnePF.OpenIAB.purchaseProduct (product,string.Empty);
 		OnePF.OpenIAB.queryInventory (new string[]{ product});
 	}
+	/// <summary>
+	/// Asks the store for the inventory; each purchase it still holds is consumed, and the consume
+	/// handler grants it.
+	/// </summary>
 	public void restoreButton ()
     {
+		restoring = true;
+		OnePF.OpenIAB.queryInventory (new List<string> (quantityOfFishBySku.Keys).ToArray ());
 	}
 	void AddProduct(string sku)
     {
@@ -147,6 +154,11 @@ public class InAppManager : MonoBehaviour {
 		Debug.Log("queryInventorySucceededEvent: " + inventory);
 		if(inventory != null){
 			_inventory = inventory;
+			if(restoring){
+				restoring = false;
+				foreach(OnePF.Purchase purchase in inventory.GetAllPurchases())
+					OnePF.OpenIAB.consumeProduct(purchase);
+			}
 		}
 	}
 	void queryInventoryFailedEvent(string error) {

@@ -32,8 +32,8 @@ public class backgroundTilling : MonoBehaviour {
 	void Start () {
 		SpriteRenderer sRenderer= GetComponent<SpriteRenderer>();
 		spriteWidth=sRenderer.sprite.bounds.size.x*spriteScale;
-		// Both operands are integers, so the ratio is truncated, for example 1920/1080 gives 1.
-		camScreenSize = Screen.width / Screen.height;
+		// The screen's aspect ratio, for example 1920/1080 gives 1.78.
+		camScreenSize = (float)Screen.width / Screen.height;
 		player=GameObject.Find("player") ;
 		// The sprite is picked by where the player is when this tile starts: x from 400 up to 1000
 		// uses land2, 1000 and beyond uses land3.
@@ -71,7 +71,7 @@ public class backgroundTilling : MonoBehaviour {
 		}
 	
 		if(!hasRight){
-			// Half the view width, using the truncated aspect ratio.
+			// Half the view width.
 			float disPoint=cam.orthographicSize*camScreenSize;
 			float edge=(myTransform.position.x+spriteWidth/2)-disPoint;
 			// A neighbour tile is spawned once the camera comes within offsetX of this tile's

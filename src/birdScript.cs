@@ -22,8 +22,8 @@ public class birdScript : MonoBehaviour {
 		rigidbody2D.AddForce(new Vector2(-5000,0));
 		player=GameObject.Find("player") ;
 		alert=Instantiate(alertSprite, new Vector3(0,0,5) , alertSprite.transform.rotation) as GameObject;
-		// Integer division, so the aspect ratio is truncated, for example 1920/1080 gives 1.
-		camScreenSize = Screen.width / Screen.height;
+		// The screen's aspect ratio, for example 1920/1080 gives 1.78.
+		camScreenSize = (float)Screen.width / Screen.height;
 		cam = Camera.main;
 	}
 	

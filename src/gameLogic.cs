@@ -103,7 +103,7 @@ public class gameLogic : MonoBehaviour {
 			print (Objective.allObjectives [objIndexes [i]]._Type + " " + objIndexes [i]);
 			if (Objective.allObjectives [objIndexes [i]]._Type == Objective.Type.RUN_TOTAL) {
 
-				if (Objective.allObjectives [objIndexes [i]]._Costume == Objective.Costume.NONE) {
+				if (Objective.allObjectives [objIndexes [i]]._Costume == Objective.Costume.ANY) {
 					// objmeter keeps adding up across runs. Only run-total objectives with no
 					// costume add this run's distance to it.
 					PlayerPrefs.SetInt("objmeter",(PlayerPrefs.GetInt("objmeter",0)+best ));

@@ -143,9 +143,8 @@ public class objectiveLogic : MonoBehaviour
             // taken in ascending order. Example: slots 4, 7, 5 start the search at 8.
             int maxLevel = Mathf.Max(objNumbers);
             
-            // Uses <=, so allObjectives must have an entry at index Count for the last step to be
-            // valid.
-            for (int i = maxLevel + 1; level == -1 && i <= Objective.allObjectives.Count; i++)
+            // Missions are numbered 0 to Count - 1, so the search ends at the last one.
+            for (int i = maxLevel + 1; level == -1 && i < Objective.allObjectives.Count; i++)
             {
                 if(isDoneObj(i))
                 {
@@ -252,6 +251,7 @@ public class objectiveLogic : MonoBehaviour
         for (int i = 0; i < objectiveNumbers.Length; i++)
         {
             bool objCom = false;
+            int completed = objectiveNumbers[i];
             // objLevelUp changes objectiveNumbers in place, so later slots in this loop compare
             // against the new missions.
             switch (Objective.allObjectives[objectiveNumbers[i]]._Type)
@@ -298,6 +298,16 @@ public class objectiveLogic : MonoBehaviour
                         }
                     }
                     break;
+                case Objective.Type.POWERUP_ONE:
+                    {
+                        if (playerScript.PowerupCounter >= Objective.allObjectives[objectiveNumbers[i]].Quantity)
+                        {
+                            playerScript.PowerupCounter = 0;
+                            objCom = true;
+                            objLevelUp(i + 1, objectiveNumbers);
+                        }
+                    }
+                    break;
                 case Objective.Type.REVIVER:
                     {
                         if (PlayerPrefs.GetInt("objrevivercount", 0) >= Objective.allObjectives[objectiveNumbers[i]].Quantity)
@@ -313,7 +323,7 @@ public class objectiveLogic : MonoBehaviour
             {
                 // Dictionary.Add throws if the same slot is added twice, so this object expects a
                 // single call per completion.
-                complete.Add(i,objectiveNumbers[i]);
+                complete.Add(i, completed);
             }
         }
         return complete.Count > 0;

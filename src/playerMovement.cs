@@ -1205,7 +1205,7 @@ public class playerMovement : MonoBehaviour
                 int index = currentObjs[i];
                 if (Objective.allObjectives[index]._Type == Objective.Type.FISH_TOTAL)
                 {
-                    if (Objective.allObjectives[index]._Costume == Objective.Costume.NONE)
+                    if (Objective.allObjectives[index]._Costume == Objective.Costume.ANY)
                     {
                         PlayerPrefs.SetInt("objfishcount", PlayerPrefs.GetInt("objfishcount", 0) + 1);
                         break;
