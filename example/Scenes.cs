@@ -315,10 +315,10 @@ namespace Host
                     pool[i] = Piece(name + (char)('a' + i), kind, boom, i == 2);
                 return pool;
             }
-            GameObject[] level1 = Pool("piece1", PlatformScript.PlatformKind.LEVEL1);
-            level1[0].transform.position = new Vector3(-2, -6.4f, 8.3f);
-            level1[0].SetActive(true);
-            move.lastPlatform = level1[0];
+            GameObject first = Piece("piece0", PlatformScript.PlatformKind.LEVEL1, boom, false);
+            first.transform.position = new Vector3(-2, -6.4f, 8.3f);
+            first.SetActive(true);
+            move.lastPlatform = first;
 
             // the run's managers
             GameObject gm = Make("_GM");
@@ -330,7 +330,7 @@ namespace Host
             track.player = player;
             track.prefabs = powerUps;
             track.landingPlatform = landing;
-            track.platformsLevel1 = level1;
+            track.platformsLevel1 = Pool("piece1", PlatformScript.PlatformKind.LEVEL1);
             track.platformsLevel2 = Pool("piece2", PlatformScript.PlatformKind.LEVEL2);
             track.platformsLevel3 = Pool("piece3", PlatformScript.PlatformKind.LEVEL3);
             track.waters = Pool("water", PlatformScript.PlatformKind.WATER);

@@ -394,7 +394,7 @@ public class StoreCanvas : MonoBehaviour {
 			}
 		}
 		
-		//last change
-		moneyTxt.text = coinNow.ToString("#,#");
+		//last change: the loop's last step passes the total, so the total itself is shown
+		moneyTxt.text = coinAfter.ToString("#,#");
 	}
 }
