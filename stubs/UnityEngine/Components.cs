@@ -178,7 +178,7 @@ namespace UnityEngine
             List<string> shown = new List<string>();
             foreach (object a in args ?? new object[0])
             {
-                string s = a is string text ? (text.Length > 60 ? "<" + text.Length + " chars>" : "\"" + text + "\"") : Convert.ToString(a);
+                string s = a is string text ? (text.Length > 80 ? "<" + text.Length + " chars>" : "\"" + text + "\"") : Convert.ToString(a);
                 shown.Add(s);
             }
             Debug.Log("Android: " + className + "." + member + (args == null ? "" : "(" + string.Join(", ", shown) + ")"));
