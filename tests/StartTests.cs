@@ -40,4 +40,18 @@ public class StartTests
         Assert.Equal("", Objective.allObjectives[0].ToString());
         Assert.Equal(0, Objective.allObjectives[0].Reward);
     }
+
+    [Fact]
+    public void ASavedMissionsDocumentComesBeforeTheBundledOne()
+    {
+        if (Fresh()) return;
+        Serializer.Save("objectives", new OnePF.JSON("{\"types\": {\"REVIVER\": \"Continue [Quantity] times[costume]\"}, "
+            + "\"costumes\": {\"PIRATE\": \" as the pirate\"}, \"objectives\": [{\"type\": \"reviver\", \"costume\": \"pirate\", "
+            + "\"reward\": 7, \"quantity\": 2, \"order\": 1}]}"));
+        Start();
+        Assert.Equal(2, Objective.allObjectives.Count);
+        Assert.Equal("Continue 2 times as the pirate", Objective.allObjectives[1].ToString());
+        Assert.True(ObjectiveLoader.FinishLoad);
+        NoErrors();
+    }
 }
