@@ -94,8 +94,8 @@ public class InAppManager : MonoBehaviour {
 		Debug.Log("recive product: " + sku);
 		StoreCanvas sc = FindObjectOfType<StoreCanvas>();
 		// The animation reads the old total, so it must start before the new total is written on
-		// the next line. A StoreCanvas must exist in the scene.
-		sc.StartCoroutine (sc.updateCoins (PlayerPrefs.GetInt ("coin", 0), PlayerPrefs.GetInt ("coin", 0) + quantityOfFishBySku [sku]));
+		// the next line. With the store closed (a restore from the menu) only the saved values change.
+		if(sc) sc.StartCoroutine (sc.updateCoins (PlayerPrefs.GetInt ("coin", 0), PlayerPrefs.GetInt ("coin", 0) + quantityOfFishBySku [sku]));
 		PlayerPrefs.SetInt("coin", PlayerPrefs.GetInt("coin", 0) + quantityOfFishBySku[sku]);
 		// Packs also grant idols and unlocks; the fish SKUs give coins only. For example,
 		// LARGE_PACK gives 50000 coins, 40 idols and the pirate unlock too.
@@ -106,16 +106,16 @@ public class InAppManager : MonoBehaviour {
 				    PlayerPrefs.SetInt("idol", PlayerPrefs.GetInt("idol", 0) + 5);
 				    PlayerPrefs.SetInt("boostbuy", 1);
 				    PlayerPrefs.SetInt("clownunlock", 1);
-				    sc.FishButton();
-				    sc.DisableStarterPack();
+				    if(sc) sc.FishButton();
+				    if(sc) sc.DisableStarterPack();
 				break;
 			case MEDIUM_PACK:
 				    PlayerPrefs.SetInt("pack", 1);
 				    PlayerPrefs.SetInt("idol", PlayerPrefs.GetInt("idol", 0) + 10);
 				    PlayerPrefs.SetInt("boostbuy", 1);
 				    PlayerPrefs.SetInt("clownunlock", 1);
-				    sc.FishButton();
-				    sc.DisableStarterPack();
+				    if(sc) sc.FishButton();
+				    if(sc) sc.DisableStarterPack();
 				break;
 			case LARGE_PACK:
 				    PlayerPrefs.SetInt("pack", 1);
@@ -124,8 +124,8 @@ public class InAppManager : MonoBehaviour {
 				    PlayerPrefs.SetInt("clownunlock", 1);
 				    PlayerPrefs.SetInt("pirateunlock", 1);
 
-				    sc.FishButton();
-				    sc.DisableStarterPack();
+				    if(sc) sc.FishButton();
+				    if(sc) sc.DisableStarterPack();
 				break;
 
 		}
