@@ -1039,6 +1039,7 @@ public class playerMovement : MonoBehaviour
         undead = true;
         // Three seconds of undead time after a revive protects the character while landing.
         timer4undead = 3;
+        beenInAir = false;
         puf.SetActive(false);
         puf.SetActive(true);
         managerScript.logicScript.failed = false;
