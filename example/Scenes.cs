@@ -274,11 +274,11 @@ namespace Host
 
             // camera, backgrounds, shark and sky
             GameObject cam = MainCamera(4.2f, -3.8f, 10);
-            cam.AddComponent<AudioSource>();
+            AudioSource musicSource = cam.AddComponent<AudioSource>();
             cam.AddComponent<cameraFollow>().player = player;
             BackGroundMove parallax = cam.AddComponent<BackGroundMove>();
             musicManager music = cam.AddComponent<musicManager>();
-            music.regular = Clip("musicRegular");
+            music.regular = musicSource.clip = Clip("musicRegular");
             music.water = Clip("musicWater");
             music.powerup = Clip("musicPowerup");
             GameObject[] layers = { Make("background1", null, true, 0, 2, 20), Make("background2", null, true, 0, -2, 15) };

@@ -1191,7 +1191,7 @@ public class playerMovement : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D col)
     {
-        if (col.gameObject.name.StartsWith("water"))
+        if (col.gameObject.name.StartsWith("water") && col.gameObject.name != "waterPlatform(Clone)")
         {
             ready2dive = true;
             // Entering water marks a valid dive and starts the underwater metre count.

@@ -75,6 +75,12 @@ static class Play
         Run("frames 1");
         Run("call Splash loadMainScreen");
         Run("wait 1");
+        // The splash waits for the ads config fetch, a real request that fails in real time.
+        if (Application.loadedLevelName != "main")
+        {
+            for (int i = 0; i < 600 && Application.loadedLevelName != "main"; i++) Run("frames 1");
+            Run("frames 30");
+        }
         Assert.Equal("main", Application.loadedLevelName);
     }
 

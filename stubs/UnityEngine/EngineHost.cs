@@ -171,6 +171,7 @@ namespace UnityEngine
                 return;
             }
             if (contacts.Exists(c => c.Is(a, b))) return;
+            RunStarts(); // as in a physics step, a body made this frame has started
             Contact contact = new Contact { a = a, b = b, trigger = ca.isTrigger || cb.isTrigger };
             contacts.Add(contact);
             contact.Send("Enter");
