@@ -74,14 +74,10 @@ static class Play
         Start();
         Run("frames 1");
         Run("call Splash loadMainScreen");
-        Run("wait 1");
         // The splash waits for the ads config fetch, a real request that fails in real time.
-        if (Application.loadedLevelName != "main")
-        {
-            for (int i = 0; i < 600 && Application.loadedLevelName != "main"; i++) Run("frames 1");
-            Run("frames 30");
-        }
+        for (int i = 0; i < 900 && Application.loadedLevelName != "main"; i++) Run("frames 1");
         Assert.Equal("main", Application.loadedLevelName);
+        Run("frames 30");
     }
 
     public static void ToLevel1()

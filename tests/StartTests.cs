@@ -11,7 +11,13 @@ public class StartTests
         Start();
         Run("frames 1");
         Assert.True(Objective.allObjectives.Count > 3);
+        Assert.False(ObjectiveLoader.FinishLoad); // the day's ads config fetch is out
         Run("call Splash loadMainScreen");
+        for (int i = 0; i < 900 && !ObjectiveLoader.FinishLoad; i++)
+        {
+            Assert.Equal("splash", Application.loadedLevelName);
+            Run("frames 1");
+        }
         Run("wait 1");
         Assert.Equal("main", Application.loadedLevelName);
         Assert.Equal("COLLECT", Text("bonusTimer"));
