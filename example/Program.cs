@@ -21,7 +21,17 @@ namespace Host
             Scenes.Register();
             EngineHost.Load("splash");
             string line;
-            while ((line = Console.ReadLine()) != null && Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries))) { }
+            while ((line = Console.ReadLine()) != null && Typed(line.Split(' ', StringSplitOptions.RemoveEmptyEntries))) { }
+        }
+
+        static bool Typed(string[] words)
+        {
+            try { return Run(words); }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            {
+                Console.WriteLine(Usage);
+                return true;
+            }
         }
 
         /// <summary>Runs one command; false once the user quits.</summary>
