@@ -1,3 +1,5 @@
+// The example program: it plays the Unity engine's part for the game (loads the scenes, runs the
+// frames, takes the user's input as typed commands). It is not the engine and draws nothing.
 using System;
 using System.Globalization;
 using System.Linq;

@@ -1,3 +1,5 @@
+// The example program's scenes: built in code in place of the Unity scene files, in their plainest
+// form (blank sprites, no art), with only what the game's scripts look up or need.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

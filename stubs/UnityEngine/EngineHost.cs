@@ -185,31 +185,6 @@ namespace UnityEngine
             contact.Send("Exit");
         }
 
-        /// <summary>Ends the run: every object destroyed, time, input, preferences and logs forgotten.</summary>
-        public static void Reset()
-        {
-            foreach (GameObject go in world.ToArray())
-                if (go && go.transform.parentT == null) DestroyNow(go);
-            world.Clear();
-            routines.Clear();
-            destroys.Clear();
-            contacts.Clear();
-            later.Clear();
-            endOfFrame.Clear();
-            loads.Clear();
-            pendingLoad = null;
-            sceneName = "";
-            frameCount = fixedSteps = 0;
-            time = fixedTime = 0;
-            Time.timeScale = 1;
-            Input.EndFrame();
-            PlayerPrefs.Forget();
-            dataPath = null;
-            Lines.Clear();
-            Errors.Clear();
-            GuiTexts.Clear();
-        }
-
         internal static void Log(string line)
         {
             Lines.Add(line);

@@ -121,7 +121,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { Set(key, value); }
 
         internal static object Get(string key) { return Values.TryGetValue(key, out object v) ? v : null; }
-        internal static void Forget() { values = null; }
 
         static void Set(string key, object value)
         {
