@@ -97,7 +97,7 @@ namespace Host
         static void Splash()
         {
             MainCamera();
-            Make("Splash").AddComponent<global::Splash>().VideoManager = EngineHost.Prefab("VideoManager");
+            Make("Splash").AddComponent<global::Splash>().VideoManager = Prefab("VideoManager");
             Make("ObjectiveLoader").AddComponent<ObjectiveLoader>();
             AdsManager ads = Make("AdsManager").AddComponent<AdsManager>();
             ads.unityAdID = "1000000";

@@ -37,7 +37,6 @@ namespace OnePF
 
     public class SkuDetails
     {
-        public string Sku { get; internal set; }
         public string Price { get; internal set; }
         public string CurrencyCode { get; internal set; }
     }
@@ -54,7 +53,8 @@ namespace OnePF
 
     public static class OpenIAB
     {
-        static Dictionary<string, SkuDetails> paidSkus = new Dictionary<string, SkuDetails>();
+        static HashSet<string> paidSkus = new HashSet<string>();
+        static Dictionary<string, SkuDetails> details = new Dictionary<string, SkuDetails>();
         static List<Purchase> owned = new List<Purchase>();
 
         public static void mapSku(string sku, string storeName, string storeSku) { Debug.Log("OpenIAB: mapSku " + sku + " -> " + storeName + ":" + storeSku); }
@@ -70,12 +70,11 @@ namespace OnePF
             Debug.Log("OpenIAB: purchaseProduct " + sku);
             OpenIABEventManager.Answer(() =>
             {
-                if (!paidSkus.ContainsKey(sku))
+                if (!paidSkus.Remove(sku))
                 {
                     OpenIABEventManager.purchaseFailedEvent?.Invoke(1, "Purchase of " + sku + " not paid");
                     return;
                 }
-                paidSkus.Remove(sku);
                 Purchase purchase = new Purchase { Sku = sku };
                 owned.Add(purchase);
                 OpenIABEventManager.purchaseSucceededEvent?.Invoke(purchase);
@@ -107,18 +106,17 @@ namespace OnePF
             });
         }
 
-        static Dictionary<string, SkuDetails> details = new Dictionary<string, SkuDetails>();
-
         /// <summary>For a test only: the next purchase of the SKU is paid, at that price.</summary>
         internal static void TestPay(string sku, string price, string currencyCode)
         {
-            details[sku] = paidSkus[sku] = new SkuDetails { Sku = sku, Price = price, CurrencyCode = currencyCode };
+            details[sku] = new SkuDetails { Price = price, CurrencyCode = currencyCode };
+            paidSkus.Add(sku);
         }
 
         /// <summary>For a test only: a paid purchase of the SKU is held, not yet consumed.</summary>
         internal static void TestHold(string sku, string price, string currencyCode)
         {
-            details[sku] = new SkuDetails { Sku = sku, Price = price, CurrencyCode = currencyCode };
+            details[sku] = new SkuDetails { Price = price, CurrencyCode = currencyCode };
             owned.Add(new Purchase { Sku = sku });
         }
     }

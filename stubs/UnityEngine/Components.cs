@@ -43,7 +43,6 @@ namespace UnityEngine
         public Collision2D(GameObject other) { gameObject = other; }
         public GameObject gameObject { get; private set; }
         public Transform transform { get { return gameObject.transform; } }
-        public Collider2D collider { get { return gameObject.GetComponent<Collider2D>(); } }
     }
 
     public class Sprite : Object
@@ -118,9 +117,8 @@ namespace UnityEngine
         public float volume = 1;
         public float time;
         public AudioClip clip;
-        public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; }
+        public void Play() { }
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
     }
 

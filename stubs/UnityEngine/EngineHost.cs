@@ -34,9 +34,9 @@ namespace UnityEngine
 
         /// <summary>Where log lines go as they happen.</summary>
         public static TextWriter Output = Console.Out;
-        /// <summary>Every log line since the last Reset.</summary>
+        /// <summary>Every log line since the start.</summary>
         public static readonly List<string> Lines = new List<string>();
-        /// <summary>The exceptions scripts threw since the last Reset (logged, as Unity does).</summary>
+        /// <summary>The exceptions scripts threw since the start (logged, as Unity does).</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         /// <summary>The GUI text areas drawn by the last frame's OnGUI.</summary>
         public static readonly List<KeyValuePair<Rect, string>> GuiTexts = new List<KeyValuePair<Rect, string>>();
@@ -234,7 +234,7 @@ namespace UnityEngine
             catch (Exception e) { Fail(e); }
         }
 
-        internal static void Fail(Exception e)
+        static void Fail(Exception e)
         {
             Errors.Add(e);
             string[] stack = (e.StackTrace ?? "").Split('\n');

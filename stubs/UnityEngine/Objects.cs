@@ -68,7 +68,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, false) { }
         /// <summary>As Unity's: a RectTransform among the types makes a UI object.</summary>
         public GameObject(string name, params Type[] components)

@@ -35,7 +35,7 @@ namespace UnityEngine
         public static void LogError(object message) { Log("Error: " + message); }
     }
 
-    public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, Menu }
+    public enum KeyCode { None, Escape }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
