@@ -15,7 +15,7 @@ namespace Host
     /// </summary>
     public static class Program
     {
-        const string Usage = "commands: frames N | wait S | call TARGET METHOD [ARG] | key NAME | tap | hold N | "
+        const string Usage = "commands: frames N | wait S | call TARGET METHOD [ARG] | key NAME | tap [BUTTON] | hold N | "
             + "touch A B | part A B | move NAME X Y | pause | resume | quit | load SCENE | show | prefs KEY...";
 
         public static void Main()
@@ -51,7 +51,8 @@ namespace Host
                     EngineHost.Frame();
                     break;
                 case "tap":
-                    EngineHost.Mouse(true, true);
+                    if (args.Length > 0) Tap(args[0]);
+                    else EngineHost.Mouse(true, true);
                     EngineHost.Frame();
                     break;
                 case "hold":
@@ -100,6 +101,21 @@ namespace Host
                 .OrderBy(go => (go.transform.position - from.transform.position).magnitude).FirstOrDefault();
         }
 
+        /// <summary>A finger on the active button of that name: its onClick runs only when it is interactable.</summary>
+        static void Tap(string name)
+        {
+            Button button = Buttons().FirstOrDefault(b => b.name == name);
+            if (button == null) Console.WriteLine("no active button named " + name);
+            else if (!button.interactable) Console.WriteLine(name + " is not interactable");
+            else button.onClick.Invoke();
+        }
+
+        static Button[] Buttons()
+        {
+            return EngineHost.Objects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Button>())
+                .Where(b => b != null && b.enabled).ToArray();
+        }
+
         /// <summary>A tap on what calls public METHOD of the first active script of type TARGET, or of the object named TARGET.</summary>
         static void Call(string target, string method, string arg)
         {
@@ -123,7 +139,10 @@ namespace Host
             return type.IsEnum ? Enum.Parse(type, text, true) : System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>Prints the screen: the scene, each active Text as "object: text", the GUI text areas.</summary>
+        /// <summary>
+        /// Prints the screen: the scene, each active Text as "object: text", the GUI text areas, and
+        /// the active buttons on one line, "(not interactable)" after those that are greyed.
+        /// </summary>
         static void Show()
         {
             Console.WriteLine("scene: " + Application.loadedLevelName);
@@ -133,6 +152,7 @@ namespace Host
                 if (text != null && text.enabled) Console.WriteLine(go.name + ": " + text.text);
             }
             foreach (var area in EngineHost.GuiTexts) Console.WriteLine("GUI text area " + area.Key + ": " + area.Value);
+            Console.WriteLine("buttons: " + string.Join(", ", Buttons().Select(b => b.name + (b.interactable ? "" : " (not interactable)"))));
         }
     }
 }

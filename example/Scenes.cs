@@ -125,13 +125,14 @@ namespace Host
             playAnim.pos1 = Blank("play1");
             playAnim.pos2 = Blank("play2");
             menu.timer4bonus = Label("bonusTimer", menu.rightpanel);
-            menu.settingsButton = Press("settingsButton", mainCan);
+            menu.settingsButton = Press("settingsButton", mainCan, menu.openMusicPanel);
             menu.loadingbar = UI("loadingbar", mainCan, false).AddComponent<Image>();
             menu.loadingtxt = Label("loadingtxt", mainCan, "LOADING...", false).gameObject;
             menu.RewardPanel = UI("RewardPanel", null, false);
             menu.RewardAmountText = Label("RewardAmountText", menu.RewardPanel);
             menu.NoMoreText = Label("NoMoreText", null, "NO MORE VIDEOS FOR TODAY", false).gameObject;
             menu.musicPanel = UI("musicPanel", null, false);
+            menu.settingsButton.onClick.AddPersistentListener(() => menu.musicPanel.SetActive(true));
             menu.effectsoff = Press("effectsoff", menu.musicPanel, menu.EffectsOff, false).gameObject;
             menu.effectson = Press("effectson", menu.musicPanel, menu.EffectsOn, false).gameObject;
             menu.musicoff = Press("musicoff", menu.musicPanel, menu.MusicOff, false).gameObject;

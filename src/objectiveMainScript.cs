@@ -83,7 +83,7 @@ public class objectiveMainScript : MonoBehaviour
     public void OpenStore()
     {
         storeCanvas.SetActive(true);
-        menuScript.windowOpen = false;
+        menuScript.windowOpen = true;
         gameObject.SetActive(false);
     }
 

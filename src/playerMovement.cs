@@ -1191,10 +1191,11 @@ public class playerMovement : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D col)
     {
-        if (col.gameObject.name.StartsWith("water") && col.gameObject.name != "waterPlatform(Clone)")
+        if (col.gameObject.name.StartsWith("water") && !ready2dive)
         {
             ready2dive = true;
-            // Entering water marks a valid dive and starts the underwater metre count.
+            // Entering water marks a valid dive and starts the underwater metre count; the water
+            // pieces met while diving do not restart it.
             startRunBoost = transform.position.x;
         }
 

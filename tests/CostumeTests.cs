@@ -76,8 +76,9 @@ public class CostumeTests
         Assert.Null(Find("robotImg"));
         Run("wait 0.5");
         Assert.Equal(63, panel.GetComponent<RectTransform>().anchoredPosition3D.y);
-        Run("call playerMovement ChooseRobot");
-        Run("frames 1");
+        Run("tap skiBtn");
+        Assert.Equal(Power.reg, P.currentPower);
+        Run("tap robotBtn");
         Assert.Equal(Power.robot, P.currentPower);
         Assert.Equal(2, Body.gravityScale);
         Assert.Equal(5.013716f, Find("player").GetComponent<BoxCollider2D>().size.y);
@@ -137,7 +138,7 @@ public class CostumeTests
         Run("wait 1.1");
         Assert.Equal(Power.reg, P.currentPower);
         Assert.Equal("musicRegular", Music);
-        Assert.Equal(30, PlayerPrefs.GetInt("objmeter")); // from the last water piece met
+        Assert.Equal(45, PlayerPrefs.GetInt("objmeter")); // from the first water piece met
         NoErrors();
     }
 

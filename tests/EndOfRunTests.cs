@@ -64,6 +64,9 @@ public class EndOfRunTests
         Die("move player 30 -10");
         Assert.False(P.payupbutton.interactable);
         Assert.False(P.idolbutton.interactable);
+        Run("tap payupbutton");
+        Run("frames 5");
+        Assert.True(P.continuePanel.activeSelf);
         Assert.Equal(3, PlayerPrefs.GetInt("objrevivercount"));
         Run("call continuePanel CloseWindow 0");
         Run("wait 1.5");

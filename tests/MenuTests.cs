@@ -66,11 +66,11 @@ public class MenuTests
         if (Fresh()) return;
         ToMain();
         mainMenu menu = Script<mainMenu>();
-        Run("call mainMenu openMusicPanel");
+        Run("tap settingsButton");
         Assert.True(Shown(menu.effectsoff) && Shown(menu.musicoff));
         Assert.False(Shown(menu.effectson) || Shown(menu.musicon));
-        Run("call mainMenu EffectsOff");
-        Run("call mainMenu MusicOff");
+        Run("tap effectsoff");
+        Run("tap musicoff");
         Assert.Equal(0f, PlayerPrefs.GetFloat("audiovul", 1));
         Assert.Equal(0f, PlayerPrefs.GetFloat("musicvul", 1));
         Assert.Equal(0f, MusicVolume);
@@ -178,6 +178,12 @@ public class MenuTests
         Run("frames 2");
         Run("key Escape");
         Assert.False(Find("ObjCan"));
+        Run("call mainMenu Objectives");
+        Run("frames 2");
+        Run("tap skip1");
+        Run("frames 5");
+        Run("key Escape");
+        Assert.False(Find("storeCan"));
         Assert.Equal(1, Count("exit dialog shown"));
         Run("key Escape");
         Assert.Equal(2, Count("exit dialog shown"));
