@@ -69,7 +69,12 @@ public class AdsManager : MonoBehaviour
 	void Awake ()
 	{
 		// Awake runs before any Start, so the static Show methods can rely on Instance once the
-		// object is loaded.
+		// object is loaded. The manager is kept across scenes, so a copy that comes with a new
+		// load of its scene is destroyed before its Start registers the listeners again.
+		if (Instance != null && Instance != this) {
+			Destroy (gameObject);
+			return;
+		}
 		Instance = this;
 	}
 	// Use this for initialization
@@ -189,7 +194,9 @@ public class AdsManager : MonoBehaviour
 	{
 		print ("HandleAdClosed event received");
 		// A new interstitial is created and loaded after each close, because HandleAdLoaded puts
-		// Admob back in the static list only when the new ad has loaded.
+		// Admob back in the static list only when the new ad has loaded. The closed one is
+		// released first.
+		adMobInterstitial.Destroy ();
 		RequestInterstitial ();
 	}
 
@@ -245,7 +252,7 @@ public class AdsManager : MonoBehaviour
 			"version:1.01,store:google", 
 			"YOUR_ADCOLONY_APP_ID",
 			rewoardedzoneIDAdColony,
-			"YOUR_ADCOLONY_INTERSTITIAL_ZONE_ID"
+			nonrewoardedzoneIDAdColony
 		);
 	}
 
@@ -540,6 +547,8 @@ public class AdsManager : MonoBehaviour
 	{
 		if (remainingVideoAdvertisers.Contains (AdsRate.Advertisers.UnityAds) && !Advertisement.IsReady ())
 			remainingVideoAdvertisers.Remove (AdsRate.Advertisers.UnityAds);
+		if (!remainingVideoAdvertisers.Contains (AdsRate.Advertisers.UnityAds) && Advertisement.IsReady ())
+			remainingVideoAdvertisers.Add (AdsRate.Advertisers.UnityAds);
 		if (remainingVideoAdvertisers.Count == 0)
 			return;
 		

@@ -31,7 +31,7 @@ public class Splash : MonoBehaviour {
 		// Shifts the object left in world space by half the bar width so it stays centred when the
 		// bar takes screen space.
 		Vector3 diff= Camera.main.ScreenToWorldPoint(new Vector3(barSize/2,0,0));
-		Vector3 mapPosition = Camera.main.ScreenToWorldPoint(transform.position);
+		Vector3 mapPosition = transform.position + Camera.main.ScreenToWorldPoint(Vector3.zero);
 		transform.position=mapPosition-diff;
 		
 		

@@ -99,14 +99,16 @@ public class gameLogic : MonoBehaviour {
 			return;
 		}
 
+		bool meterAdded = false;
 		for (int i = 0; i < 3; i++) {
 			print (Objective.allObjectives [objIndexes [i]]._Type + " " + objIndexes [i]);
 			if (Objective.allObjectives [objIndexes [i]]._Type == Objective.Type.RUN_TOTAL) {
 
-				if (Objective.allObjectives [objIndexes [i]]._Costume == Objective.Costume.ANY) {
-					// objmeter keeps adding up across runs. Only run-total objectives with no
-					// costume add this run's distance to it.
+				if (Objective.allObjectives [objIndexes [i]]._Costume == Objective.Costume.ANY && !meterAdded) {
+					// objmeter keeps adding up across runs. Run-total objectives with no costume
+					// add this run's distance to it, once however many of them are active.
 					PlayerPrefs.SetInt("objmeter",(PlayerPrefs.GetInt("objmeter",0)+best ));
+					meterAdded = true;
 				}
 					
 					outofTxts [i].text = (PlayerPrefs.GetInt ("objmeter",0)).ToString () + "/" + Objective.allObjectives [objIndexes [i]].Quantity;
@@ -275,9 +277,8 @@ public class gameLogic : MonoBehaviour {
 	void Update(){
 		cointxt.text = (PlayerPrefs.GetInt ("coin", 0) - startcoin).ToString ("#,#");
 
-		// GetKey is true on every frame the key is held, so PauseButton runs, and the click sound
-		// plays, on each of those frames.
-		if (Input.GetKey (KeyCode.Escape) && !failed) {
+		// GetKeyDown is true only on the frame the key goes down, so a held key pauses once.
+		if (Input.GetKeyDown (KeyCode.Escape) && !failed) {
 			PauseButton();
 		}
 		

@@ -93,9 +93,10 @@ public class objectiveLogic : MonoBehaviour
         // slots.
         for (int i = 0; level == -1 && i < notSelectedBecauseOfMultipleKinds.Count; i++)
         {
-            // Removing shifts the list, so the item after the removed one is skipped in this pass.
+            // Removing shifts the list, so the same index is looked at again.
             if(isDoneObj(notSelectedBecauseOfMultipleKinds[i])){
                 notSelectedBecauseOfMultipleKinds.Remove(notSelectedBecauseOfMultipleKinds[i]);
+                i--;
                 continue;
             }
 
@@ -162,9 +163,9 @@ public class objectiveLogic : MonoBehaviour
                                     level = i;
                                 }
                             }
-                            // Deferred only when both other slots are filled, since an empty slot
-                            // cannot clash by type.
-                            if(level == -1 && objNumbers[1] != 0 && objNumbers[2] != 0)
+                            // Deferred whenever it clashes, so that it is not lost to the upward
+                            // search; an empty slot cannot clash by type.
+                            if(level == -1)
                             {
                                 notSelectedBecauseOfMultipleKinds.Add(i);
                             }
@@ -179,7 +180,7 @@ public class objectiveLogic : MonoBehaviour
                                     level = i;
                                 }
                             }
-                            if (level == -1 && objNumbers[0] != 0 && objNumbers[2] != 0)
+                            if (level == -1)
                             {
                                 notSelectedBecauseOfMultipleKinds.Add(i);
                             }
@@ -194,7 +195,7 @@ public class objectiveLogic : MonoBehaviour
                                     level = i;
                                 }
                             }
-                            if (level == -1 && objNumbers[0] != 0 && objNumbers[1] != 0)
+                            if (level == -1)
                             {
                                 notSelectedBecauseOfMultipleKinds.Add(i);
                             }

@@ -352,6 +352,7 @@ public class playerMovement : MonoBehaviour
             bar.transform.position = new Vector3(bar.transform.position.x, bar.transform.position.y - 1, bar.transform.position.z);
             barIcon.transform.position = new Vector3(barIcon.transform.position.x, barIcon.transform.position.y - 1, barIcon.transform.position.z);
             Robotarm.SetActive(false);
+            timer4robot = 30;
         }
         // Being in water replaces any costume without calling its deactivator, so no challenge
         // metres are saved for a costume cut short this way.
@@ -460,6 +461,7 @@ public class playerMovement : MonoBehaviour
             // Taking a costume removes the obstacle currently in front of the player.
             Destroy(managerScript.obsticalScript.currentPrefabClone);
             timer4undead = 0;
+            undead = false;
             currentPower = powerUps.robot;
             rigidbody2D.AddForce(Vector3.up * 500);
             powerUpActive = true;
@@ -524,6 +526,7 @@ public class playerMovement : MonoBehaviour
         {
             Destroy(managerScript.obsticalScript.currentPrefabClone);
             timer4undead = 0;
+            undead = false;
             timer = 10;
             currentPower = powerUps.pirate;
             AudioSource.PlayClipAtPoint(powerupSound, transform.position,audioVul);
@@ -577,6 +580,7 @@ public class playerMovement : MonoBehaviour
         {
             Destroy(managerScript.obsticalScript.currentPrefabClone);
             timer4undead = 0;
+            undead = false;
             timer = 10;
             currentPower = powerUps.power;
             managerScript.MManager.changeTopower();
@@ -625,6 +629,7 @@ public class playerMovement : MonoBehaviour
         {
             Destroy(managerScript.obsticalScript.currentPrefabClone);
             timer4undead = 0;
+            undead = false;
             timer = 10;
             currentPower = powerUps.ski;
             managerScript.MManager.changeTopower();
@@ -714,6 +719,7 @@ public class playerMovement : MonoBehaviour
         {
             Destroy(managerScript.obsticalScript.currentPrefabClone);
             timer4undead = 0;
+            undead = false;
             timer = 10;
             currentPower = powerUps.fly;
             rigidbody2D.AddForce(Vector3.up * 2500);
@@ -988,13 +994,14 @@ public class playerMovement : MonoBehaviour
     //Function for the continue button
     public void continueFunc()
     {
-        // Each revive doubles both prices: coins 1500, 3000, 6000 ... and idols 1, 2, 4 ...; once
-        // idols would pass 100 (after 64) they are capped at 15000 coins and 100 idols.
+        // Each revive doubles both prices: coins 1500, 3000, 6000 ... and idols 1, 2, 4 ...; each
+        // is capped on its own, coins at 15000 (after 12000) and idols at 100 (after 64).
         revivePayment *= 2;
         idolPayment *= 2;
+        if (revivePayment > 15000)
+            revivePayment = 15000;
         if (idolPayment > 100)
         {
-            revivePayment = 15000;
             idolPayment = 100;
         }
         for (int i = 0; i < currentObjs.Length; i++)

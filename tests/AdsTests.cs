@@ -197,4 +197,24 @@ public class AdsTests
         Assert.Equal("UnityAds|UnityAds|", Lists());
         NoErrors();
     }
+
+    [Fact]
+    public void TheManagerStartsOnceWithItsInspectorZonesThoughItsSceneLoadsAgain()
+    {
+        if (Fresh()) return;
+        Start();
+        Script<AdsManager>().nonrewoardedzoneIDAdColony = "zone-interstitial"; // as the inspector sets it
+        Run("frames 1");
+        Assert.True(Logged("zones YOUR_ADCOLONY_REWARDED_ZONE_ID, zone-interstitial"));
+        Run("load splash");
+        Run("call Splash loadMainScreen");
+        for (int i = 0; i < 900 && Application.loadedLevelName != "main"; i++) Run("frames 1");
+        Run("frames 30");
+        Assert.Equal("UnityAds|UnityAds|", Lists());
+        ((Action<AdFinishedEventArgs>)typeof(Vungle).GetField("onAdFinishedEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))
+            (new AdFinishedEventArgs { IsCompletedView = true });
+        Assert.Equal(1000, Coins);
+        Assert.NotNull(Find("RewardPanel"));
+        NoErrors();
+    }
 }

@@ -97,16 +97,16 @@ public class MissionTests
         Assert.Empty(objectiveLogic.notSelectedBecauseOfMultipleKinds);
         Assert.Equal(7, Pref("objnum2"));
 
-        // An empty slot blocks no type and a clash beside it is not deferred.
+        // An empty slot blocks no type; a clash beside it is deferred all the same.
         slots = new[] { 6, 1, 0 };
         objectiveLogic.objLevelUp(1, slots);
         Assert.Equal(8, slots[0]);
-        Assert.Empty(objectiveLogic.notSelectedBecauseOfMultipleKinds);
+        Assert.Equal(new[] { 7 }, objectiveLogic.notSelectedBecauseOfMultipleKinds);
 
-        // Nothing above the last mission: the slot is emptied.
-        slots = new[] { 16, 17, 18 };
+        // Nothing above the last mission and the deferred 7 still clashes: the slot is emptied.
+        slots = new[] { 16, 13, 18 };
         objectiveLogic.objLevelUp(1, slots);
-        Assert.Equal(new[] { 0, 17, 18 }, slots);
+        Assert.Equal(new[] { 0, 13, 18 }, slots);
         Assert.Equal(0, Pref("objnum1"));
         Assert.True(Logged("no found"));
         NoErrors();
@@ -141,6 +141,26 @@ public class MissionTests
         Assert.Equal(new[] { 10, 11, 12 }, new[] { Pref("objnum1"), Pref("objnum2"), Pref("objnum3") });
         Assert.Equal(350 + 150 + 150 + 200, Coins);
         Assert.Equal(0, Pref("objmeter") + player.objFishCountOneGame);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ARunCountsOnceForTwoRunTotalMissions()
+    {
+        if (Fresh()) return;
+        Serializer.Save("objectives", new OnePF.JSON("{\"types\": {\"RUN_TOTAL\": \"Run [Quantity]m in total[costume]\"}, \"costumes\": {\"ANY\": \"\"}, "
+            + "\"objectives\": [{\"type\": \"RUN_TOTAL\", \"costume\": \"ANY\", \"reward\": 100, \"quantity\": 500, \"order\": 1}, "
+            + "{\"type\": \"RUN_TOTAL\", \"costume\": \"ANY\", \"reward\": 200, \"quantity\": 1000, \"order\": 2}]}"));
+        Slots(1, 2, 0);
+        ToLevel1();
+        Run("touch player floor");
+        Run("touch player piece0");
+        Run("move player 40 -4.5");
+        Run("frames 2");
+        Run("call playerMovement noThanks");
+        Run("wait 1.1");
+        Assert.Equal(40, Pref("objmeter"));
+        Assert.Equal("40/1000", Text("objProgress2"));
         NoErrors();
     }
 }

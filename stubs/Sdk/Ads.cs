@@ -68,6 +68,7 @@ namespace GoogleMobileAds.Api
         }
 
         public void Show() { Debug.Log("AdMob: show interstitial (none loaded)"); }
+        public void Destroy() { Debug.Log("AdMob: destroy interstitial " + unitId); }
     }
 }
 
@@ -146,7 +147,7 @@ public static class AdColony
     public static V4VCResultDelegate OnV4VCResult;
     public static AdAvailabilityChangeDelegate OnAdAvailabilityChange;
 
-    public static void Configure(string version, string appId, params string[] zoneIds) { Debug.Log("AdColony: configure " + appId); }
+    public static void Configure(string version, string appId, params string[] zoneIds) { Debug.Log("AdColony: configure " + appId + " zones " + string.Join(", ", zoneIds)); }
     public static bool IsV4VCAvailable(string zoneId) { return false; }
     public static bool IsVideoAvailable(string zoneId) { return false; }
     public static void OfferV4VC(bool postPopup, string zoneId) { Debug.Log("AdColony: offer " + zoneId + " (no fill)"); }

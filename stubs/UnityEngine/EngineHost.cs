@@ -95,17 +95,6 @@ namespace UnityEngine
             foreach (Action a in endOfFrame.ToArray()) Guard(a);
             endOfFrame.Clear();
             atEndOfFrame = false;
-            for (bool again = true; again;)
-            {
-                again = false;
-                foreach (KeyValuePair<Object, float> d in destroys.ToArray())
-                    if (d.Value <= time + 1e-5f)
-                    {
-                        destroys.Remove(d);
-                        DestroyNow(d.Key);
-                        again = true;
-                    }
-            }
             AsyncOperation loaded = null;
             foreach (AsyncOperation op in loads.ToArray())
             {
@@ -127,6 +116,18 @@ namespace UnityEngine
             {
                 loaded.progress = 1;
                 loaded.isDone = true;
+            }
+            // After the load, so that what a new scene's Awake destroys is gone before any Start.
+            for (bool again = true; again;)
+            {
+                again = false;
+                foreach (KeyValuePair<Object, float> d in destroys.ToArray())
+                    if (d.Value <= time + 1e-5f)
+                    {
+                        destroys.Remove(d);
+                        DestroyNow(d.Key);
+                        again = true;
+                    }
             }
             Input.EndFrame();
             inFrame = false;
