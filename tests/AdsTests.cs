@@ -207,9 +207,7 @@ public class AdsTests
         Run("frames 1");
         Assert.True(Logged("zones YOUR_ADCOLONY_REWARDED_ZONE_ID, zone-interstitial"));
         Run("load splash");
-        Run("call Splash loadMainScreen");
-        for (int i = 0; i < 900 && Application.loadedLevelName != "main"; i++) Run("frames 1");
-        Run("frames 30");
+        SplashToMain();
         Assert.Equal("UnityAds|UnityAds|", Lists());
         ((Action<AdFinishedEventArgs>)typeof(Vungle).GetField("onAdFinishedEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))
             (new AdFinishedEventArgs { IsCompletedView = true });

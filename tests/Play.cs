@@ -73,6 +73,11 @@ static class Play
     {
         Start();
         Run("frames 1");
+        SplashToMain();
+    }
+
+    public static void SplashToMain()
+    {
         Run("call Splash loadMainScreen");
         // The splash waits for the ads config fetch, a real request that fails in real time.
         for (int i = 0; i < 900 && Application.loadedLevelName != "main"; i++) Run("frames 1");
