@@ -167,9 +167,9 @@ public class AdsTests
             (List<Adv>)typeof(AdsManager).GetField(n, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null))));
     }
 
-    static void Raise(Type sdk, string name, bool ready)
+    static void Raise<T>(Type sdk, string name, T arg)
     {
-        ((Action<bool>)sdk.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))(ready);
+        ((Action<T>)sdk.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))(arg);
     }
 
     [Fact]
@@ -209,8 +209,7 @@ public class AdsTests
         Run("load splash");
         SplashToMain();
         Assert.Equal("UnityAds|UnityAds|", Lists());
-        ((Action<AdFinishedEventArgs>)typeof(Vungle).GetField("onAdFinishedEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null))
-            (new AdFinishedEventArgs { IsCompletedView = true });
+        Raise(typeof(Vungle), "onAdFinishedEvent", new AdFinishedEventArgs { IsCompletedView = true });
         Assert.Equal(1000, Coins);
         Assert.NotNull(Find("RewardPanel"));
         NoErrors();
